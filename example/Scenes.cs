@@ -65,7 +65,15 @@ public static class Scenes {
 		Make ("soundIcon", 0, 0, Button ("soundBt", -20, -15).transform).AddComponent<SpriteRenderer> ();
 		Button ("rateBt", 0, -15);
 		Button ("moreBt", 20, -15);
+		GameObject promotion = Make ("crossPromotionObj", 0, -40);
+		for (int i = 1; i <= 3; i++) {
+			GameObject icon = Button ("icon" + i, 26 * (i - 2), 0, 10, promotion.transform);
+			Make ("sprite" + i, 0, 0, icon.transform).AddComponent<SpriteRenderer> ();
+			icon.SetActive (false);
+		}
+		promotion.SetActive (false);
 		Wire (menu.AddComponent<MenuController> ());
+		Wire (menu.AddComponent<CrossPromotionController> ());
 	}
 
 	// The ball's pivot is the main circle's centre, INIT_POS: its collider sits off the pivot by the
@@ -147,8 +155,8 @@ public static class Scenes {
 		return o;
 	}
 
-	static GameObject Button (string name, float x, float y, float width = 10) {
-		GameObject o = Make (name, x, y);
+	static GameObject Button (string name, float x, float y, float width = 10, Transform parent = null) {
+		GameObject o = Make (name, x, y, parent);
 		o.AddComponent<BoxCollider2D> ().size = new Vector2 (width, 10);
 		return o;
 	}

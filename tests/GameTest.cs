@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using UnityEngine;
 
 // Each test starts the game afresh, with its own saved data, and drives it as a player does.
@@ -11,6 +13,9 @@ public abstract class GameTest {
 		Settings.playCount = 0;
 		Application.quit = false;
 		Application.log.Clear ();
+		// The promotion server is asked through a proxy: here nothing listens there.
+		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:9");
+		CrossPromotionController.cp_version = 0;
 	}
 
 	protected static void Do (params string[] commands) {

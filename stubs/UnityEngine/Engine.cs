@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace UnityEngine {
 	public static class Application {
@@ -74,8 +75,11 @@ namespace UnityEngine {
 			return c;
 		}
 
+		// A coroutine waiting on a download resumes once it is done: the frame waits for it, so a
+		// run repeats exactly.
 		static void Resume(Coroutine c) {
 			c.frame = Time.frameCount;
+			if (c.routine.Current is WWW www) Task.WaitAny(www.download);
 			if (!c.routine.MoveNext()) coroutines.Remove(c);
 		}
 

@@ -1,24 +1,46 @@
 // Stand-in for the Unity engine's web, asset bundle and Android members (UnityEngine.WWW,
-// Caching, AssetBundle, TextAsset, AndroidJavaObject): only what lets the build pass so far.
+// Caching, AssetBundle, TextAsset, AndroidJavaObject).
 using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace UnityEngine {
+	// A real HTTP GET; a coroutine that yields it resumes once it is done.
 	public class WWW : IDisposable {
-		public WWW(string url) { throw new NotImplementedException(); }
+		HttpClient client = new HttpClient();
+		internal Task<byte[]> download;
+
+		public WWW(string url) { download = client.GetByteArrayAsync(url); }
+
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-		public string error { get { return null; } }
-		public string data { get { return null; } }
-		public AssetBundle assetBundle { get { return null; } }
-		public void Dispose() { }
+
+		public string error { get { return download.IsCompletedSuccessfully ? null : download.Exception.InnerException.Message; } }
+		public string data { get { return System.Text.Encoding.UTF8.GetString(download.Result); } }
+		public AssetBundle assetBundle { get { return new AssetBundle(download.Result); } }
+
+		public void Dispose() { client.Dispose(); }
 	}
 
 	public static class Caching {
 		public static bool ready { get { return true; } }
 	}
 
+	// A bundle is a zip archive whose entries are the bundle's assets by name.
 	public class AssetBundle : Object {
-		public Object Load(string name, Type type) { return null; }
-		public void Unload(bool unloadAllLoadedObjects) { }
+		ZipArchive archive;
+
+		internal AssetBundle(byte[] data) { archive = new ZipArchive(new MemoryStream(data)); }
+
+		public Object Load(string name, Type type) {
+			ZipArchiveEntry entry = archive.GetEntry(name);
+			if (entry == null) return null;
+			if (type == typeof(TextAsset)) return new TextAsset { name = name, text = new StreamReader(entry.Open()).ReadToEnd() };
+			return new Sprite { name = name };
+		}
+
+		public void Unload(bool unloadAllLoadedObjects) { archive.Dispose(); }
 	}
 
 	public class TextAsset : Object {
