@@ -57,6 +57,18 @@ public class RoundTests : GameTest {
 		Assert.Equal (new[] { man }, Application.objects.Where (o => o.activeInHierarchy && o.name.StartsWith ("man")).Select (o => o.name));
 	}
 
+	[Fact]
+	public void FifthRoundEndsWithAnInterstitial () {
+		Scenes.Start ();
+		for (int round = 1; round <= 5; round++) {
+			Do ("tap playBt", "wait 0.5", "tap 0 0", "tap 0 0", "wait 2");
+			Assert.Equal ("scene 4", Application.log.Last ());
+			Assert.Equal (round == 5, Printed ("interstitial shown"));
+		}
+		Assert.Single (Application.log, "interstitial shown");
+		Assert.Equal (0, Settings.playCount);
+	}
+
 	static GameObject[] Balls () {
 		return Application.objects.Where (o => o.activeInHierarchy && o.name == "ballPrefab(Clone)").ToArray ();
 	}

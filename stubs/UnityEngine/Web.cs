@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -47,9 +48,17 @@ namespace UnityEngine {
 		public string text;
 	}
 
+	// Bound to the .NET class of that full name in the running program; where there is none it
+	// throws, as Unity does off Android.
 	public class AndroidJavaObject {
-		public AndroidJavaObject(string className) { throw new NotImplementedException(); }
-		public T Call<T>(string methodName, params object[] args) { return default(T); }
-		public void Call(string methodName, params object[] args) { }
+		object target;
+
+		public AndroidJavaObject(string className) {
+			target = Activator.CreateInstance(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).First(t => t != null));
+		}
+
+		public T Call<T>(string methodName, params object[] args) { return (T)target.GetType().GetMethod(methodName).Invoke(target, args); }
+
+		public void Call(string methodName, params object[] args) { Call<object>(methodName, args); }
 	}
 }
