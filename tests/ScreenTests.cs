@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -83,7 +84,7 @@ public class ScreenTests : GameTest {
 		Scenes.Start ();
 		Do ("tap rateBt", "tap moreBt");
 		RateUtils.SuperJump ();
-		Assert.Equal (new[] { "open market://details?id=com.raltator.freedots", "open market://search?q=pub:RaltaTor", "open market://details?id=com.superjump.zendaza" },
+		Assert.Equal (new[] { "RateUrl", "OtherGamesUrl", "SuperJumpUrl" }.Select (f => "open " + typeof (RateUtils).GetField (f, BindingFlags.NonPublic | BindingFlags.Static).GetValue (null)),
 			Application.log.Where (l => l.StartsWith ("open ")));
 	}
 

@@ -68,8 +68,8 @@ namespace UnityEngine {
 			scenes[index]();
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
-			Coroutine c = new Coroutine { owner = owner, routine = routine };
+		internal static Coroutine StartCoroutine(IEnumerator routine) {
+			Coroutine c = new Coroutine { routine = routine };
 			coroutines.Add(c);
 			Resume(c);
 			return c;

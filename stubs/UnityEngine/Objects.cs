@@ -107,11 +107,10 @@ namespace UnityEngine {
 			if (m != null) m.Invoke(this, args);
 		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Application.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Application.StartCoroutine(routine); }
 	}
 
 	public class Coroutine {
-		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal int frame;
 	}
