@@ -6,6 +6,7 @@ public class CircleController : MonoBehaviour {
     public GameObject textNum;
 
     private bool run;
+    private bool failed;
 
     private static Color BALL_FAIL_COLOR = new Color(200f / 255f, 99f / 255f, 99f / 255f);
     private static Color BALL_PASSED_COLOR = new Color(87f / 255f, 204f / 255f, 175f / 255f);
@@ -23,8 +24,9 @@ public class CircleController : MonoBehaviour {
         if (Params.isPassed) {
             GetComponent<SpriteRenderer>().color = BALL_PASSED_COLOR;
             line.GetComponent<SpriteRenderer>().color = BALL_PASSED_COLOR;
-        } else if (Params.isGameOver) { 
+        } else if (Params.isGameOver && !failed) { 
             // fail level
+            failed = true;
             StartCoroutine(runFailed(0.8f));
         }
 

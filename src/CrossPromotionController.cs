@@ -41,6 +41,7 @@ public class CrossPromotionController : MonoBehaviour {
 
     void Update() {
         if(Input.GetMouseButtonDown(0)) {
+            selectedObj = null;
             Vector3 position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             RaycastHit2D[] hits = Physics2D.RaycastAll(position, Vector2.zero);
             foreach (RaycastHit2D hit in hits) {
@@ -185,5 +186,6 @@ public class CrossPromotionController : MonoBehaviour {
         } else {
             Debug.Log("WWW Error: "+ www.error);
         }
+        www.Dispose();
     }
 }

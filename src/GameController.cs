@@ -157,18 +157,18 @@ public class GameController : MonoBehaviour {
 			currentBall--;
 		}
 		
-		// Runs every frame while stopped, so the flag keeps the fail sounds to a single play;
-		// failedSched is started again each frame.
+		// Runs every frame while stopped, so the flag keeps the fail sounds to a single play and
+		// failedSched to a single start.
 		if (Params.isStop && !Params.isPassed) {
 			if (!isPlayFailed) {
 				isPlayFailed = true;
 				Settings.stopBgMusic(bgMusic);
 				Settings.playSound(failSound);
+				StartCoroutine(failedSched(0.5f));
 			}
 
 			if(man1.activeSelf) { man1.SetActive(false); }
 			if(man2.activeSelf) { man2.SetActive(false); }
-			StartCoroutine(failedSched(0.5f));
 		}
 		
 		// The level is passed once the last ball (balls[0]) has reached the circle and started

@@ -64,6 +64,7 @@ public class MenuController : MonoBehaviour {
 		// Only the first collider hit is taken as the pressed object, and it is enlarged 10% as
 		// press feedback.
 		if(Input.GetMouseButtonDown(0)){			
+			selectedObj = null;
 			Vector3 mousePosiiton = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosiiton, Vector2.zero);
 			

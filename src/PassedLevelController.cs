@@ -50,6 +50,7 @@ public class PassedLevelController : MonoBehaviour {
 		}
 		
 		if(Input.GetMouseButtonDown(0)){			
+			selectedObj = null;
 			Vector3 mousePosiiton = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosiiton, Vector2.zero);
 			
