@@ -57,8 +57,8 @@ public class ChooseLevelController : MonoBehaviour {
             LevelButtonController levelBtCtrl = buttons[i].GetComponent<LevelButtonController>();
             levelBtCtrl.setDisable();
         }
-        LevelButtonController levelBtCtrls = buttons[Settings.currentLevel - 1].GetComponent<LevelButtonController>();
-        levelBtCtrls.setCurrentLevel();
+        LevelButtonController currentLevelBtCtrl = buttons[Settings.currentLevel - 1].GetComponent<LevelButtonController>();
+        currentLevelBtCtrl.setCurrentLevel();
 
         buttonScls = new Vector3[buttons.Length];
         for(int i = 0; i < buttons.Length; i++) {
@@ -109,7 +109,7 @@ public class ChooseLevelController : MonoBehaviour {
                     } else if(hit.collider.gameObject == nextBt && selectedObj == nextBt) {
                         onNextClick();
                     } else if(hit.collider.gameObject == previewBt && selectedObj == previewBt) {
-                        onePreviewClick();
+                        onPreviewClick();
                     } else {
                         onButtonClick(hit.collider.gameObject);
                     }
@@ -140,7 +140,7 @@ public class ChooseLevelController : MonoBehaviour {
         StartCoroutine(MoveObject(board, board.transform.localPosition, target, 0.2f));
     }
 
-    private void onePreviewClick() {
+    private void onPreviewClick() {
         Settings.playSound(buttonClick);
         currentPage--;
         if (currentPage < 0) currentPage = 0;

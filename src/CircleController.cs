@@ -54,7 +54,7 @@ public class CircleController : MonoBehaviour {
         textNum.GetComponent<TextMesh>().text = text;
     }
 
-    public bool isRuning() {
+    public bool isRunning() {
         return this.run;
     }
 

@@ -173,7 +173,7 @@ public class GameController : MonoBehaviour {
 		
 		// The level is passed once the last ball (balls[0]) has reached the circle and started
 		// running without the game having stopped.
-		if (latestBallScript.isRuning() && !Params.isStop) {
+		if (latestBallScript.isRunning() && !Params.isStop) {
 			Settings.stopBgMusic(bgMusic);
 			Settings.playSound(passSound);
 

@@ -3,7 +3,7 @@ using UnityEngine;
 public class LevelButtonController : MonoBehaviour {
 	public GameObject text;
 	
-	private static Color DISBLE_COLOR = new Color(145f/255, 145f/255, 145f/255);
+	private static Color DISABLE_COLOR = new Color(145f/255, 145f/255, 145f/255);
 	private static Color CURRENT_COLOR = new Color(191f/255, 91f/255, 0);
 	
 	// Use this for initialization
@@ -23,8 +23,8 @@ public class LevelButtonController : MonoBehaviour {
 	/// Greys the button and disables its collider so a locked level cannot be picked.
 	/// </summary>
 	public void setDisable() {
-		this.GetComponent<SpriteRenderer>().color = DISBLE_COLOR;
-		text.GetComponent<TextMesh>().color = DISBLE_COLOR;
+		this.GetComponent<SpriteRenderer>().color = DISABLE_COLOR;
+		text.GetComponent<TextMesh>().color = DISABLE_COLOR;
 		this.collider2D.enabled = false;
 	}
 	

@@ -65,8 +65,8 @@ public class MenuController : MonoBehaviour {
 		// press feedback.
 		if(Input.GetMouseButtonDown(0)){			
 			selectedObj = null;
-			Vector3 mousePosiiton = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosiiton, Vector2.zero);
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosition, Vector2.zero);
 			
 			foreach(RaycastHit2D hit in hits){
 				if(hit.collider != null){
@@ -86,8 +86,8 @@ public class MenuController : MonoBehaviour {
 			rateBt.transform.localScale = rateScl;
 			moreBt.transform.localScale = moreScl;
 			
-			Vector3 mousePosiiton = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosiiton, Vector2.zero);
+			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			RaycastHit2D[] hits = Physics2D.RaycastAll(mousePosition, Vector2.zero);
 			
 			foreach(RaycastHit2D hit in hits){
 				if(hit.collider != null){					
