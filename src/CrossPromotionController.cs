@@ -110,8 +110,7 @@ public class CrossPromotionController : MonoBehaviour {
                 if(urls.Length > 0) {
                     this.iconUrl1 = urls[0].Trim();
 
-                    Sprite sprite1 = bundle.Load("icon_1", typeof(Sprite)) as Sprite;
-                    this.sprite1.GetComponent<SpriteRenderer>().sprite = sprite1;
+                    sprite1.GetComponent<SpriteRenderer>().sprite = bundle.Load("icon_1", typeof(Sprite)) as Sprite;
 
                     icon1.SetActive(true);
                 }
@@ -119,8 +118,7 @@ public class CrossPromotionController : MonoBehaviour {
                 if(urls.Length > 1) {
                     this.iconUrl2 = urls[1].Trim();
 
-                    Sprite sprite2 = bundle.Load("icon_2", typeof(Sprite)) as Sprite;
-                    this.sprite2.GetComponent<SpriteRenderer>().sprite = sprite2;
+                    sprite2.GetComponent<SpriteRenderer>().sprite = bundle.Load("icon_2", typeof(Sprite)) as Sprite;
 
                     icon2.SetActive(true);
                 }
@@ -128,8 +126,7 @@ public class CrossPromotionController : MonoBehaviour {
                 if(urls.Length > 2) {
                     this.iconUrl3 = urls[2].Trim();
 
-                    Sprite sprite3 = bundle.Load("icon_3", typeof(Sprite)) as Sprite;
-                    this.sprite3.GetComponent<SpriteRenderer>().sprite = sprite3;
+                    sprite3.GetComponent<SpriteRenderer>().sprite = bundle.Load("icon_3", typeof(Sprite)) as Sprite;
 
                     icon3.SetActive(true);
                 }
@@ -141,7 +138,7 @@ public class CrossPromotionController : MonoBehaviour {
                 } else if(urls.Length == 2) {
                     Vector3 p1 = icon1.transform.localPosition;
                     Vector3 p2 = icon2.transform.localPosition;
-                    p1.x = -1 * 13;
+                    p1.x = -13;
                     p2.x = 13;
                     icon1.transform.localPosition = p1;
                     icon2.transform.localPosition = p2;

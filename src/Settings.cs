@@ -58,9 +58,8 @@ public class Settings {
 		}
 			
 		if(PlayerPrefs.HasKey(soundSettingsKey)){
-			int soundTemp = PlayerPrefs.GetInt(soundSettingsKey);
 			// Sound is stored as an int: 0 means off, any other value means on.
-			sound = soundTemp == 0? false: true;
+			sound = PlayerPrefs.GetInt(soundSettingsKey) != 0;
 		}
 	}
 
@@ -73,7 +72,6 @@ public class Settings {
 	}
 	
 	public static void saveSoundSettings(){
-		int soundTemp = sound == true? 1: 0;
-		PlayerPrefs.SetInt(soundSettingsKey, soundTemp);
+		PlayerPrefs.SetInt(soundSettingsKey, sound? 1: 0);
 	}
 }
